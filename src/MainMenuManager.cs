@@ -1,4 +1,6 @@
+using System.Collections;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -253,6 +255,7 @@ public class MainMenuManager : MonoBehaviour
         PlayerPrefs.SetInt("M1_LEVEL", _level);
         OnUnloadMenu(6);
         AdsManager.Instance.HideBanner();
+        StartCoroutine(OnLoadGamePlay());
     }
 
     public void OnLoadLevelM2(int _level)
@@ -263,6 +266,20 @@ public class MainMenuManager : MonoBehaviour
         OnUnloadMenu(4);
         OnUnloadMenu(6);
         AdsManager.Instance.HideBanner();
+        StartCoroutine(OnLoadGamePlay());
+    }
+
+    /// <summary>
+    /// Loads the game scene and shows its progress on the loading slider until it is done.
+    /// </summary>
+    IEnumerator OnLoadGamePlay()
+    {
+        AsyncOperation operation = SceneManager.LoadSceneAsync("GamePlay");
+        while (!operation.isDone)
+        {
+            menuProperties.loadingSlider.value = operation.progress;
+            yield return null;
+        }
     }
 
     private void ClickSound()
