@@ -162,6 +162,7 @@ public static class Program
 
         GameObject thug = Prefab<EnemyFSM>("Thug", "Enemy"), brute = Prefab<EnemyFSM>("Brute", "Enemy");
         GameObject level1 = Make("Level1"), level2 = Make("Level2");
+        GameController.ChaseableVehicleInfo[] chaseables = { new GameController.ChaseableVehicleInfo { Name = "Getaway car", chaseable = Make("GetawayCar", null, false) } };
         GameController controller = Make("GameController").AddComponent<GameController>();
         Set(controller, "playerPrefab", player);
         Set(controller, "playerCamera", camera.AddComponent<vThirdPersonCamera>());
@@ -173,15 +174,14 @@ public static class Program
                 Name = "1", playerSP = Point("PlayerSpawn1", level1, 0, 0),
                 enemies = new[] { Enemy(thug, EnemyType.Normal, State.Patrol, level1, -4, 10), Enemy(thug, EnemyType.Normal, State.Idle, level1, 4, 10) },
                 totalEnemies = 2, totalKill = 2, levelTime = 90,
-                isSpawnChaseable = true,
-                chaseableInfo = new[] { new GameController.ChaseableVehicleInfo { Name = "Getaway car", chaseable = Make("GetawayCar", level1, false) } }
+                isSpawnChaseable = true, chaseableInfo = chaseables
             },
             new GameController.LevelManager
             {
                 Name = "2", playerSP = Point("PlayerSpawn2", level2, 0, 50),
                 enemies = new[] { Enemy(thug, EnemyType.Normal, State.Patrol, level2, -4, 60), Enemy(brute, EnemyType.Strong, State.Patrol, level2, 0, 60), Enemy(brute, EnemyType.Strong, State.Idle, level2, 4, 60) },
                 totalEnemies = 3, totalKill = 3, levelTime = 60,
-                isSpawnPickable = true, totalPickable = 1,
+                isSpawnPickable = true, totalPickable = 1, isSpawnChaseable = true, chaseableInfo = chaseables,
                 pickables = new[] { new GameController.PickableInfo { Name = "Medkit", pickablePrefab = Make("Pickable", null, false), spawnPoint = Point("PickableSpawn", level2, 2, 52) } }
             }
         });
