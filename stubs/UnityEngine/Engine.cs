@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop: Awake, Start and Update found by reflection,
-// coroutines, the engine's own per-frame work, time, the log and the application. It is not Unity.
+// coroutines, the engine's own per-frame work, time and the application. It is not Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -94,11 +94,6 @@ namespace UnityEngine
     {
         public readonly float seconds;
         public WaitForSeconds(float _seconds) { seconds = _seconds; }
-    }
-
-    public static class Debug
-    {
-        public static void Log(object _message) => Console.WriteLine(_message);
     }
 
     public static class Application

@@ -9,7 +9,6 @@ namespace UnityEngine
 
         public Vector3(float _x, float _y, float _z) { x = _x; y = _y; z = _z; }
 
-        public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
         public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 right => new Vector3(1, 0, 0);

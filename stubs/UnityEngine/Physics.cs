@@ -35,7 +35,7 @@ namespace UnityEngine
     {
         public float mass = 1;
         public RigidbodyConstraints constraints;
-        public Vector3 velocity;
+        Vector3 velocity;
 
         public void AddForce(Vector3 _force) => velocity += _force / mass * Time.deltaTime;
         /// <summary>Rotation is not simulated.</summary>
