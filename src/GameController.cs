@@ -125,6 +125,10 @@ public class GameController : MonoBehaviour
     /// Static and never reset here, so picks accumulate across levels loaded in the same run.
     /// </summary>
     static int totalPicked;
+    /// <summary>
+    /// Set when the completion coroutine starts, so the level completes only once.
+    /// </summary>
+    bool levelCompleted;
 
 
 
@@ -366,8 +370,11 @@ public class GameController : MonoBehaviour
     /// </summary>
     private void CheckLevelComplete()
     {
-        // Each kill at or past totalKill starts another completion coroutine. For example, with
-        // totalKill 3, a fourth kill calls OnMissionCompleted a second time.
+        // Kills and picks after the kill target start no second completion.
+        if (levelCompleted)
+        {
+            return;
+        }
         if (enemiesKilled >= levelsSetting[_currentLevel - 1].totalKill && levelsSetting[_currentLevel - 1].isSpawnPickable)
         {
             print("All killed...");
@@ -390,6 +397,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     IEnumerator OnShowLevelCompleteUI()
     {
+        levelCompleted = true;
         yield return new WaitForSeconds(5f);
         uiManager.OnMissionCompleted();
         StopCoroutine(OnShowLevelCompleteUI());

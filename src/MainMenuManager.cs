@@ -243,9 +243,6 @@ public class MainMenuManager : MonoBehaviour
         OnLoadMenu(4);
     }
 
-    /// <summary>
-    /// Unlike the other menu handlers, this calls AdsManager.Instance without a null check.
-    /// </summary>
     public void LoadLevelM1(int _level)
     {
         ClickSound();
@@ -254,7 +251,10 @@ public class MainMenuManager : MonoBehaviour
         OnUnloadMenu(6);
         PlayerPrefs.SetInt("M1_LEVEL", _level);
         OnUnloadMenu(6);
-        AdsManager.Instance.HideBanner();
+        if (AdsManager.Instance != null)
+        {
+            AdsManager.Instance.HideBanner();
+        }
         StartCoroutine(OnLoadGamePlay());
     }
 
@@ -265,7 +265,10 @@ public class MainMenuManager : MonoBehaviour
         OnLoadMenu(5);
         OnUnloadMenu(4);
         OnUnloadMenu(6);
-        AdsManager.Instance.HideBanner();
+        if (AdsManager.Instance != null)
+        {
+            AdsManager.Instance.HideBanner();
+        }
         StartCoroutine(OnLoadGamePlay());
     }
 

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Forces are pushed every frame while thrust is nonzero; once thrust drops to zero, Update keeps
-/// calling AddForce with zero force.
+/// Forces are pushed every physics step while thrust is nonzero; once thrust drops to zero,
+/// FixedUpdate keeps calling AddForce with zero force.
 /// </summary>
 [RequireComponent(typeof(Rigidbody))]
 public class ThrowForceManager : MonoBehaviour {
@@ -19,15 +19,15 @@ public class ThrowForceManager : MonoBehaviour {
 		rBody = GetComponent<Rigidbody>();
 	}
 	
-	// Update is called once per frame
-	void Update () {
+	// FixedUpdate is called once per physics step
+	void FixedUpdate () {
 		rBody.AddForce(playerDirection.forward * thrust);
 		rBody.AddForce(playerDirection.up * thrust/1.5f);
 		rBody.AddTorque (playerDirection.right * thrust);
 	}
 
 	/// <summary>
-	/// Must be called before the first Update, since Update reads playerDirection.
+	/// Must be called before the first FixedUpdate, since FixedUpdate reads playerDirection.
 	/// </summary>
 	public void SetupProperties(float _thrust, Transform _playerDirection, float _mass){
 		thrust = _thrust;

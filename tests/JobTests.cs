@@ -188,7 +188,7 @@ public class JobTests
         Assert.Equal("3/3", TextOf("KillText"));
         Assert.Equal(1, Count("All killed..."));
         Get<GameController>("GameController").OnPickUpdate();
-        Assert.Equal(2, Count("All killed..."));
+        Assert.Equal(1, Count("All killed..."));
         Engine.Run(4.8f);
         Assert.Null(Find("LevelCompletePanel"));
         Engine.Run(.3f);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's player loop: Awake, Start and Update found by reflection,
+// Stand-in for the Unity engine's player loop: Awake, Start, FixedUpdate and Update found by reflection,
 // coroutines, the engine's own per-frame work, time and the application. It is not Unity.
 using System;
 using System.Collections;
@@ -34,6 +34,8 @@ namespace UnityEngine
                 SceneManager.Advance();
                 foreach (MonoBehaviour m in Live().OfType<MonoBehaviour>())
                     if (m.enabled && !m.started && Runs(m)) { m.started = true; Call(m, "Start"); }
+                foreach (MonoBehaviour m in Live().OfType<MonoBehaviour>())
+                    if (m.enabled && m.started && Runs(m)) Call(m, "FixedUpdate");
                 foreach (Component c in Live())
                     if (Runs(c))
                     {
