@@ -28,7 +28,7 @@ public class HandManager : MonoBehaviour {
 			// Throws if the tagged object has no EnemyFSM.
 			other.GetComponent<EnemyFSM>().GetHit(50);
 
-			GameObject effect = Instantiate(punchEffect, transform.position, Quaternion.identity) as GameObject;
+			Instantiate(punchEffect, transform.position, Quaternion.identity);
 
         }
 
@@ -38,9 +38,6 @@ public class HandManager : MonoBehaviour {
 			// Enable the shake before setting its duration so the shake starts this hit.
 			cameraShakeManager.enabled = true;
 			cameraShakeManager.SetShakeDuration(.1f, .1f, .4f);
-
-			Vector3 normalDir = other.transform.position - transform.position;
-			float direction = Vector3.Angle(transform.forward, normalDir);
 
 			// Trigger hits pass 50; collision hits pass 60.
 			monsterManager.PunchAttack(transform, other.gameObject, 50);
@@ -69,15 +66,13 @@ public class HandManager : MonoBehaviour {
 		if(other.gameObject.tag == "Enemy"){
 			other.collider.GetComponent<EnemyFSM>().GetHit(50);
 
-		GameObject effect = Instantiate(punchEffect, transform.position, Quaternion.identity) as GameObject;
+		Instantiate(punchEffect, transform.position, Quaternion.identity);
 		}
 
 		if(other.collider.tag == "Car" && isMonster){
 
 			cameraShakeManager.enabled = true;
 			cameraShakeManager.SetShakeDuration(.1f, .1f, .4f);
-
-			Vector3 normalDir = other.transform.position - transform.position;
 
 			// Only cars with a NavMeshAgent are freed: constraints cleared, marked not drivable
 			// and agent disabled so physics can move them.
@@ -86,8 +81,6 @@ public class HandManager : MonoBehaviour {
 			other.gameObject.GetComponent<CarFSM>().carSettings.IsDrivable = false;
 			other.gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
 			}
-
-			float direction = Vector3.Angle(transform.forward, normalDir);
 
 			monsterManager.PunchAttack(transform, other.gameObject, 60);
 		}	

@@ -21,12 +21,6 @@ namespace UnityEngine
 
         public static float Distance(Vector3 _a, Vector3 _b) => (_a - _b).magnitude;
 
-        public static float Angle(Vector3 _from, Vector3 _to)
-        {
-            float d = _from.magnitude * _to.magnitude;
-            return d == 0 ? 0 : MathF.Acos(Math.Clamp((_from.x * _to.x + _from.y * _to.y + _from.z * _to.z) / d, -1, 1)) * 180 / MathF.PI;
-        }
-
         public static Vector3 MoveTowards(Vector3 _current, Vector3 _target, float _maxDistance)
         {
             Vector3 d = _target - _current;
