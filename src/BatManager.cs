@@ -15,8 +15,7 @@ public class BatManager : MonoBehaviour {
 	/// Checks once per frame and restarts itself until a UiManager exists in the scene.
 	/// </summary>
 	IEnumerator FindUiManager(){
-		UiManager found = FindObjectOfType<UiManager> ();
-		uiManager = found != null ? found.GetComponent<UiManager> () : null;
+		uiManager = FindObjectOfType<UiManager> ();
 		yield return null;
 		StopCoroutine (FindUiManager());
 		if (uiManager == null) {
